@@ -1,0 +1,10 @@
+namespace QuabeRex
+{
+    public interface MTCheatListener
+    {
+        /// <summary>
+        /// Called with the new authorized flag.
+        /// </summary>
+        void OnAuthorChanged(bool authorized);
+    }
+}

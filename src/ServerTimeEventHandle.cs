@@ -1,0 +1,7 @@
+public interface ServerTimeEventHandle
+{
+    /// <summary>
+    /// Called with the new valueable flag.
+    /// </summary>
+    void ValueableChange(bool valueable);
+}
