@@ -46,7 +46,7 @@ public class BuffManager : MonoBehaviour {
         if (existence != null) {
             if (strategy == BuffStrategy.Ignore) {
                 return;
-            } else if (strategy == BuffStrategy.RefreshTime) {
+            } else if (strategy == BuffStrategy.RefreshDuration) {
                 // The new buff's remaining time is used, and the new buff object is discarded.
                 existence.RefreshTime(buff.duration);
             }

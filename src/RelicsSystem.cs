@@ -9,7 +9,7 @@ public class RelicInfo
 
 public class RelicsSystem
 {
-	private RelicsSystem _instance = new RelicsSystem();
+	private static RelicsSystem _instance = new RelicsSystem();
 
 	private Dictionary<string,RelicInfo> _relics = new Dictionary<string,RelicInfo>();
 
@@ -19,7 +19,7 @@ public class RelicsSystem
 	{
 	}
 
-	public RelicsSystem Instance
+	public static RelicsSystem Instance
 	{
 		get
 		{return _instance;}

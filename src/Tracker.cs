@@ -74,7 +74,7 @@ public class Tracker : MTTracker
         
         var p7 = user.CurrWeaponType + "." + user.GetWeaponLevel(user.CurrWeaponType);
         string p8 = string.Empty;
-        var length = (int)HeroSkillType.Count;
+        var length = (int)HeroSkillType.Max;
         for(int i = 0; i < length; ++i)
         {
             if(i>0)
@@ -112,7 +112,7 @@ public class Tracker : MTTracker
         var p10 = string.Empty + info.useStone;
         var p11 = FormatTrackStr(user.CurrWeaponType, info.heroSkillUsedNum);
         string p12 = string.Empty ;
-        var length = (int)HeroSkillType.Count;
+        var length = (int)HeroSkillType.Max;
         for(int i = 0; i < length; ++i)
         {
             if(i>0)
