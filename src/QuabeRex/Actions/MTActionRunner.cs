@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace QuabeRex.Actions
+{
+    /// <summary>
+    /// Moves the actions of its object on in Update, so an action has reached its goal before
+    /// anything Invoked for the same moment runs.
+    /// </summary>
+    internal class MTActionRunner : MonoBehaviour
+    {
+        private class Running
+        {
+            public MTAction action;
+            public float startTime;
+        }
+
+        private readonly List<Running> _running = new List<Running>();
+
+        public void Run(MTAction action)
+        {
+            action.Begin(transform);
+            _running.Add(new Running { action = action, startTime = Time.time });
+        }
+
+        void Update()
+        {
+            foreach (Running running in _running.ToArray())
+            {
+                float elapsed = Time.time - running.startTime;
+                // Frame times are sums of floats, so the end counts as reached within a hair of it.
+                if (elapsed >= running.action.Duration - 1e-5f)
+                {
+                    running.action.Apply(transform, 1f);
+                    _running.Remove(running);
+                }
+                else
+                {
+                    running.action.Apply(transform, elapsed / running.action.Duration);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A treasure chest won in battle, kept by TreasureManager.
+/// </summary>
+public class TreasureChest {
+    public TreasureChest() {
+    }
+}
