@@ -37,6 +37,12 @@ public class MobAction : MonoBehaviour
 		/*W*/   {false,  false, false,  false,  false, false, false, false, false},
 	};
 
+	/// <summary>
+	/// MobActionCoexist lists the types in priority order; this gives each type's row and column,
+	/// indexed by its MobActionType value (Walk is row 8, BossSpellGeneral row 0).
+	/// </summary>
+	static readonly int[] MobActionCoexistIndex = { 8, 2, 7, 6, 5, 4, 3, 1, 0 };
+
 	protected MobActionType		_type;
 
 	/// <summary>
@@ -152,10 +158,9 @@ public class MobAction : MonoBehaviour
 	//---------------------------------------------------------------------------
 	public bool CanCoexistWith(MobAction action)
 	{
-		// Rows are this action and columns the other, both indexed by the enum's integer value, so
-		// the table order must match MobActionType. The table is not symmetric: FreeFly's row
-		// allows Walk but Walk's row does not allow FreeFly.
-		return MobActionCoexist[(int)(this._type), (int)(action._type)];
+		// Rows are this action and columns the other, both found through MobActionCoexistIndex. The
+		// table is not symmetric: FreeFly's row allows Walk but Walk's row does not allow FreeFly.
+		return MobActionCoexist[MobActionCoexistIndex[(int)(this._type)], MobActionCoexistIndex[(int)(action._type)]];
 	}
 	
 	//---------------------------------------------------------------------------

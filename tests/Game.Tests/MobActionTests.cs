@@ -190,7 +190,8 @@ public class MobActionTests
 		Assert.Equal("UnderFly,Stealth,OnHit", Now(c));
 		c.anim.skeleton.A = 0.5f;
 		c.ApplyForExecutingMobAction(c.GetComponent<BossAction>());
-		Assert.Equal("BossSpellGeneral", Now(c)); Assert.Equal(1, c.anim.skeleton.A); // Stealth left through its Exit
+		// The spell keeps UnderFly, the one type its row allows; Stealth left through its Exit
+		Assert.Equal("UnderFly,BossSpellGeneral", Now(c)); Assert.Equal(1, c.anim.skeleton.A);
 		c.RemoveAllMobActions(MobActionType.None); Assert.Equal("", Now(c));
 		Buffs(c).AddBuff(new StunBuff(BuffType.Stun, 5));
 		c.ApplyForExecutingMobAction(c.GetComponent<Walk>());
