@@ -10,7 +10,6 @@ public class BossTests
 	static GameObject Fx(string n) => Pre(n, typeof(ParticleScaler));
 	static float Hp(Component c) => c.GetComponent<HP>().currentHp;
 	static void Hit(Component target, GameObject by) { target.SendMessage("OnCollisionEnter2D", new Collision2D(by)); }
-	static AllyLevelInfo Lv(float harm, float rate) { return new AllyLevelInfo { attackData = new AttackData(new DamageData(harm, 0, 0, 0), new AttackSpeedData(1, rate)) }; }
 
 	[Fact]
 	public void BossActionTiming()
@@ -173,7 +172,10 @@ public class BossTests
 	{
 		Scene.Clear(); Build();
 		User.Instance.TowerLevel = 2;
-		Obj("Cfg", 0).AddComponent<TowerConfig>().levels = new[] { null, Lv(1, 0), Lv(7, 1) }; // level 2: 7 every 1 / (1 + 1) s
+		var doc = new QuabeRex.GoogleAPI.MTSpreadsheet();
+		doc.Add("通用", new string('\n', 19) + ",,1");
+		doc.Add("成长", "\n\n1,,,,,,1,,0\n2,,,,,,7,attackSpeedAppendRate:1,0");
+		Obj("Cfg", 0).AddComponent<TowerConfig>().UpdateConfig(doc); // level 2: 7 every 1 / (1 + 1) s
 		Creature far = Mob(9), near = Mob(3), next = Mob(-3);
 		T.TakeHit(30); Assert.Equal(70, Hp(T));
 		T.Die(); Assert.Equal((false, "taposui"), (T.glowingBall.activeSelf, T.anim.state.GetCurrent(0).ToString()));

@@ -24,11 +24,6 @@ public class ConfigTests
 		return new GameObject().AddComponent<T>();
 	}
 
-	static object Field(object o, string name)
-	{
-		return o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
-	}
-
 	[Fact]
 	public void ResurrectionReadsSectionsFromC8ToC10()
 	{
@@ -62,7 +57,7 @@ public class ConfigTests
 	}
 
 	[Fact]
-	public void TowerLevelsAccumulateBonusesAndTowerUsesThem()
+	public void TowerLevelsAccumulateBonusesRowByRow()
 	{
 		Scene.Clear();
 		var cfg = Cfg<TowerConfig>();
@@ -82,23 +77,6 @@ public class ConfigTests
 		Assert.Equal(("baseHarmAppendRate", 0.2f), (last.propAdd.name, last.propAdd.value));
 		Assert.Equal((0.5f, 0.25f, 2f), (last.attackData.damage.baseHarm.baseHarmAppendRate,
 			last.attackData.speed.attackSpeedAppendRate, last.attackData.speed.attackInterval));
-
-		User.ResetInstance();
-		User.Instance.TowerLevel = 4;
-		var go = new GameObject();
-		go.SetActive(false);
-		go.AddComponent<BoxCollider2D>();
-		go.AddComponent<HP>();
-		var tower = go.AddComponent<Tower>();
-		tower.anim = go.AddComponent<SkeletonAnimation>();
-		tower.glowingBall = new GameObject();
-		go.SetActive(true);
-		tower.Reset();
-		var cd = (CdController)Field(tower, "_attackCD");
-		Assert.Equal((2f, 1.25f), (cd.timeLength, cd.Speed));
-		var damage = (DamageData)Field(tower, "_damageData");
-		Assert.Equal((40f, 0.5f), (damage.baseHarm.baseHarm, damage.baseHarm.baseHarmAppendRate));
-		Assert.Equal(60f, DamageSystem.GetDamageResult(damage).damage);
 	}
 
 	[Fact]

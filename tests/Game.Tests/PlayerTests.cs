@@ -5,9 +5,15 @@ using QuabeRex;
 using UnityEngine;
 using Xunit;
 
-public class PlayerTests
+public class PlayerTests : IDisposable
 {
+    static readonly TextWriter _console = Console.Out;
     static StringWriter _log;
+
+    public void Dispose()
+    {
+        Console.SetOut(_console);
+    }
 
     // A fresh player and log; captures the console.
     static void Fresh()
@@ -148,7 +154,7 @@ public class PlayerTests
         go.SetActive(false);
         var sound = go.AddComponent<SoundManager>();
         var source = go.AddComponent<AudioSource>();
-        sound.bgmSounds = new BGMSounds { source = source, peripheral = new AudioClip("menu"), battleScenes = new[] { new AudioClip("b0"), new AudioClip("b1") } };
+        sound.bgmSounds = new BGMSounds { source = source, peripheral = new AudioClip("menu") };
         sound.hit = new AudioClip("hit");
         sound.heroAttack = new[] { new AudioClip("atk") };
         go.AddComponent<LevelController>();
@@ -174,13 +180,10 @@ public class PlayerTests
         Assert.Equal("Audio: play hit|Audio: play atk|Audio: play hit", string.Join("|",
             Array.FindAll(_log.ToString().Split('\n', StringSplitOptions.TrimEntries), l => l.StartsWith("Audio"))));
 
-        // Outside the battle until the game has started it.
-        var game = go.AddComponent<GameController>();
+        // Outside the battle until the game has started it (the battle track: BattleTests).
+        go.AddComponent<GameController>();
         sound.ChangeBgm();
         Assert.Equal("menu", source.clip.name);
-        typeof(GameController).GetProperty("IsInBattleEnv").SetValue(game, true);
-        sound.ChangeBgm();
-        Assert.Equal("b1", source.clip.name);
     }
 
     [Fact]
