@@ -86,10 +86,11 @@ public class ConfigTests
 		Cfg<LangConfig>().entries = new[] { "Cash", "Piece", "Gem" }
 			.Select((v, i) => new LangEntry { key = "shop.tab.text." + i, value = v }).ToArray();
 		var items = new List<SystemItem> {
-			new SystemItem(SystemItemType.Coin, 1500), new SystemItem(SystemItemType.Heart, 3),
-			new SystemItem(SystemItemType.Diamond, 5), new SystemItem(SystemItemType.Resurrect, 2) };
-		Assert.Equal("1.5K Cash\r\n3 Gem\r\n5 Piece\r\n2 shop.tab.text.5", SystemItem.GetSystemItemsDes(items));
-		Assert.Equal("Coin.1500,Heart.3,Diamond.5,Resurrect.2", SystemItem.GetSystemItemsTrackDes(items));
+			new SystemItem(SystemItemType.Coin, 1500), new SystemItem(SystemItemType.Heart, 1999),
+			new SystemItem(SystemItemType.Diamond, 2000000), new SystemItem(SystemItemType.Resurrect, 2) };
+		// Large numbers are cut to one decimal, not rounded.
+		Assert.Equal("1.5K Cash\r\n1.9K Gem\r\n2M Piece\r\n2 shop.tab.text.5", SystemItem.GetSystemItemsDes(items));
+		Assert.Equal("Coin.1500,Heart.1999,Diamond.2000000,Resurrect.2", SystemItem.GetSystemItemsTrackDes(items));
 	}
 
 	[Fact]

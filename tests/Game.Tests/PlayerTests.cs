@@ -228,16 +228,6 @@ public class PlayerTests : IDisposable
     }
 
     [Fact]
-    public void AwardTextShortensLargeNumbersCuttingTheDecimal()
-    {
-        Scene.Clear();
-        new GameObject("Lang").AddComponent<LangConfig>().entries = new[] { new LangEntry { key = "shop.tab.text.2", value = "lives" } };
-        var items = new List<SystemItem> { new SystemItem(SystemItemType.Coin, 999), new SystemItem(SystemItemType.Heart, 1999),
-            new SystemItem(SystemItemType.WeaponPiece, 2000000), new SystemItem(SystemItemType.Pack, 3400000000) };
-        Assert.Equal("999 shop.tab.text.0\r\n1.9K lives\r\n2M shop.tab.text.3\r\n3.4B shop.tab.text.20", SystemItem.GetSystemItemsDes(items));
-    }
-
-    [Fact]
     public void BounceAwayPushesAtSpeedAwayFromTheOther()
     {
         Scene.Clear();

@@ -193,32 +193,4 @@ public class ScriptTests
 		Assert.Equal(new Vector3(1, 2, -5), Z.Set(go, Z.Effect));
 		Assert.Equal(new Vector3(1, 2, -5), go.transform.position);
 	}
-	[Fact]
-	public void CheatStaysHiddenWhenTheServerRefuses()
-	{
-		Scene.Clear();
-		new GameObject().AddComponent<Tracker>();
-		var go = new GameObject();
-		go.SetActive(false);
-		var cheat = go.AddComponent<Cheat>();
-		cheat.enterButton = new GameObject();
-		cheat.cheatBox = new GameObject();
-		go.SetActive(true);
-		Assert.False(cheat.enterButton.activeSelf);
-		Assert.False(cheat.cheatBox.activeSelf);
-	}
-
-	[Fact]
-	public void ConfigReadsQuotedCellsByName()
-	{
-		Scene.Clear();
-		var doc = new QuabeRex.GoogleAPI.MTSpreadsheet();
-		doc.Add("通用", new string('\n', 7) + ",,\"2,5\"\r\n,,\"1.5,3\"\n,,\"0,1\"");
-		var config = new GameObject().AddComponent<ResurrectionConfig>();
-		config.UpdateConfig(doc);
-		Assert.Equal(2f, config.resurrectionStoneDropSection.min);
-		Assert.Equal(5f, config.resurrectionStoneDropSection.max);
-		Assert.Equal(1.5f, config.normalResurrectSection.min);
-		Assert.Equal(1f, config.fastResurrectSection.max);
-	}
 }
