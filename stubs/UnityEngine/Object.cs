@@ -59,11 +59,6 @@ namespace UnityEngine
 			return Cloner.Clone(original, position, rotation);
 		}
 
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			return (T)Cloner.Clone(original, position, rotation);
-		}
-
 		/// <summary>
 		/// The object goes at the end of the current frame; a GameObject takes its children with it.
 		/// </summary>
@@ -72,12 +67,6 @@ namespace UnityEngine
 			if (obj == null || obj._pendingDestroy) { return; }
 			obj._pendingDestroy = true;
 			Scene._pendingDestroys.Add(obj);
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			if (obj == null) { return; }
-			Scene.DestroyNow(obj);
 		}
 
 		public static T FindObjectOfType<T>() where T : Component
@@ -320,29 +309,14 @@ namespace UnityEngine
 			Scene._invokes.RemoveAll(i => ReferenceEquals(i.target, this));
 		}
 
-		public void CancelInvoke(string methodName)
-		{
-			Scene._invokes.RemoveAll(i => ReferenceEquals(i.target, this) && i.method == methodName);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Scene._invokes.Exists(i => ReferenceEquals(i.target, this) && i.method == methodName);
-		}
-
 		/// <summary>
-		/// Runs the routine to its first yield at once, then resumes it each frame (or after a WaitForSeconds).
+		/// Runs the routine to its first yield at once, then resumes it each frame.
 		/// </summary>
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			Coroutine co = new Coroutine { owner = this, routine = routine };
 			Scene.Resume(co);
 			return co;
-		}
-
-		public void StopAllCoroutines()
-		{
-			Scene.StopCoroutines(this);
 		}
 	}
 
@@ -351,19 +325,6 @@ namespace UnityEngine
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
 		internal int resumeFrame;
-		internal float resumeTime;
-		internal bool done;
-	}
-
-	public class YieldInstruction
-	{
-	}
-
-	public class WaitForSeconds : YieldInstruction
-	{
-		internal float seconds;
-
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
 	/// <summary>

@@ -90,10 +90,6 @@ namespace UnityEngine
 	{
 	}
 
-	public class CircleCollider2D : Collider2D
-	{
-	}
-
 	public class Collision2D
 	{
 		public Collision2D(GameObject other)
@@ -102,9 +98,6 @@ namespace UnityEngine
 		}
 
 		public GameObject gameObject { get; private set; }
-		public Transform transform { get { return gameObject.transform; } }
-		public Collider2D collider { get { return gameObject.GetComponent<Collider2D>(); } }
-		public Rigidbody2D rigidbody { get { return gameObject.GetComponent<Rigidbody2D>(); } }
 	}
 
 	public static class Physics2D

@@ -244,11 +244,8 @@ namespace UnityEngine
 			}
 			_coroutines.Remove(co);
 			if (!more) {
-				co.done = true;
 				return;
 			}
-			WaitForSeconds wait = co.routine.Current as WaitForSeconds;
-			co.resumeTime = wait != null ? Time.time + wait.seconds : 0;
 			co.resumeFrame = Time.frameCount + 1;
 			_coroutines.Add(co);
 		}
@@ -258,7 +255,7 @@ namespace UnityEngine
 			foreach (Coroutine co in _coroutines.ToArray()) {
 				if (!_coroutines.Contains(co)) { continue; }
 				if (co.owner._destroyed || !co.owner._gameObject.activeInHierarchy) { _coroutines.Remove(co); continue; }
-				if (Time.frameCount < co.resumeFrame || Time.time + 1e-5f < co.resumeTime) { continue; }
+				if (Time.frameCount < co.resumeFrame) { continue; }
 				Resume(co);
 			}
 		}

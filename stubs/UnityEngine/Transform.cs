@@ -95,11 +95,6 @@ namespace UnityEngine
 			position += relativeTo == Space.World ? translation : rotation * translation;
 		}
 
-		public void Translate(Vector3 translation)
-		{
-			Translate(translation, Space.Self);
-		}
-
 		/// <summary>
 		/// Walks a copy of the children, so the loop body may reparent or destroy them.
 		/// </summary>

@@ -75,9 +75,10 @@ public class ScriptTests
 		var go = new GameObject();
 		var combat = go.AddComponent<CombatText>();
 		combat.text = go.AddComponent<Text>();
-		combat.Init(new Vector3(1, 2, 0), "-12", Color.red);
+		var red = new Color(1, 0, 0, 1);
+		combat.Init(new Vector3(1, 2, 0), "-12", red);
 		Assert.Equal("-12", combat.text.text);
-		Assert.Equal(Color.red, combat.text.color);
+		Assert.Equal(red, combat.text.color);
 		Assert.Equal(new Vector3(1, 2, 0), go.transform.position);
 		Scene.Run(1.4f);
 		Assert.True(go != null);
