@@ -125,6 +125,19 @@ public class ItemTests
     }
 
     [Fact]
+    public void AnItemLyingTooLongCollectsItself()
+    {
+        Scene.Clear();
+        Build();
+        gen.DoGenerateItemFromMob(Vector3.zero, BattleItemType.Diamond, 3);
+        Items<Rigidbody2D>()[0].isKinematic = true;
+        Run(9.9f);
+        Assert.Equal(0UL, User.Instance.Diamond);
+        Run(1);
+        Assert.Equal((3UL, 0), (User.Instance.Diamond, Items<DiamondInBattle>().Length));
+    }
+
+    [Fact]
     public void ReviveStone()
     {
         Scene.Clear();
