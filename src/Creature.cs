@@ -37,8 +37,6 @@ public class Creature : MonoBehaviour
 	/// </summary>
 	public event Action<MobActionType> OnMobActionEnter;
 
-	int _id;
-	int _mobKey;
 	Rigidbody2D _rigidBody;
 	BuffManager _buffManager;
 
@@ -57,8 +55,6 @@ public class Creature : MonoBehaviour
 	/// </summary>
 	public void Init(int id, int mobKey, GameObject target, MobBasicInfo info)
 	{
-		_id = id;
-		_mobKey = mobKey;
 		this.target = target;
 		if (info != null) {
 			hp.maxHp = info.maxHp;
