@@ -179,7 +179,9 @@ public static class BattleScene
 		particles.effectDie = Effect("EffectDie");
 		particles.effectBomb = Effect("EffectBomb");
 		particles.effectIceBomb = Effect("EffectIceBomb");
-		particles.effectIce = Effect("EffectIce");
+		// The frozen buff scales the ice to its renderer and removes it at its end.
+		particles.effectIce = GameObject.CreatePrefab("EffectIce");
+		particles.effectIce.AddComponent<SpriteRenderer>();
 		particles.effectTowerAttackBoom = Effect("EffectTowerAttackBoom");
 		particles.effectClick = Effect("EffectClick");
 		particles.effectHit = Effect("EffectHit");

@@ -68,8 +68,23 @@ public class Creature : MonoBehaviour
 		FaceTheTower();
 	}
 
+	/// <summary>
+	/// The buffs' damage over time comes off the HP (a tick is no hit: it starts no OnHit), and a
+	/// gravity buff pulls the body toward its origin, before the running actions execute.
+	/// </summary>
 	void Update()
 	{
+		if (hp.alive && _buffManager.GetDoTDps() > 0) {
+			hp.TakeHit(_buffManager.GetDoTDps() * Time.deltaTime);
+			if (!hp.alive) {
+				Die();
+				return;
+			}
+		}
+		GravityBuff gravity = _buffManager.GetGravityBuff();
+		if (gravity != null) {
+			_rigidBody.AddForce((gravity.origin - (Vector2)transform.position).normalized * gravity.force);
+		}
 		// Copied, as an action may add or remove actions while executing.
 		List<MobAction> actions = new List<MobAction>(CurrentActions.Values);
 		for (int i = 0; i < actions.Count; i++) {
@@ -82,10 +97,7 @@ public class Creature : MonoBehaviour
 	/// </summary>
 	public Vector2 CenterPosition
 	{
-		get {
-			Collider2D coll = GetComponent<Collider2D>();
-			return coll != null ? (Vector2)coll.bounds.center : (Vector2)transform.position;
-		}
+		get { return GetComponent<Collider2D>().bounds.center; }
 	}
 
 	public bool inAir
@@ -239,14 +251,11 @@ public class Creature : MonoBehaviour
 
 	void PlayAnim(string name, bool loop)
 	{
-		if (anim != null) {
-			anim.state.SetAnimation(0, name, loop);
-		}
+		anim.state.SetAnimation(0, name, loop);
 	}
 
 	static float HalfWidth(GameObject obj)
 	{
-		Collider2D coll = obj.GetComponent<Collider2D>();
-		return coll != null ? coll.bounds.extents.x : 0f;
+		return obj.GetComponent<Collider2D>().bounds.extents.x;
 	}
 }

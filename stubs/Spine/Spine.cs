@@ -5,6 +5,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Comes with its MeshRenderer, as spine-unity's does.
+/// </summary>
+[RequireComponent(typeof(MeshRenderer))]
 public class SkeletonRenderer : MonoBehaviour
 {
 	public Spine.Skeleton skeleton = new Spine.Skeleton();

@@ -146,6 +146,10 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
+	public class MeshRenderer : Renderer
+	{
+	}
+
 	public class Collider : Component
 	{
 	}

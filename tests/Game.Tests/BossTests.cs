@@ -153,6 +153,24 @@ public class BossTests
 	}
 
 	[Fact]
+	public void DotGravityAndFreezeOnTheExampleScene()
+	{
+		Scene.Clear(); BattleScene.Build(); Scene.Step(); Scene.Step();
+		var m = Object.FindObjectsOfType<Creature>(); // wave 1: four 60-HP grunts, out of the tower's reach for 1 s
+		Buffs(m[0]).AddBuff(new DotBuff(10, 1));
+		Buffs(m[1]).AddBuff(new DotBuff(200, 1));
+		var p = m[2].transform.position;
+		Buffs(m[2]).AddBuff(new GravityBuff(new Vector2(p.x, p.y + 10), 50, 1));
+		foreach (Component c in new Component[] { m[3], BattleScene.Hero }) Buffs(c).AddBuff(new FrozenBuff(1, null, null));
+		Run(0.6f);
+		Assert.Equal(54, m[0].hp.currentHp, 1); Assert.Equal("Walk", Now(m[0])); // a tick is no hit
+		Assert.True(m[1] == null); Assert.Equal(3, BattleController.instance.GetMobsInRadius(0, 100).Count);
+		Assert.True(m[2].transform.position.y > p.y + 1);
+		Assert.Equal(2, Count("EffectIce"));
+		Run(0.5f); Assert.Equal(50, m[0].hp.currentHp, 1); Assert.Equal(0, Count("EffectIce"));
+	}
+
+	[Fact]
 	public void FrozenAndHolePowerHitAtTheirEnd()
 	{
 		Scene.Clear(); Build();

@@ -101,6 +101,13 @@ public class EffectTests
         field.transform.position = new Vector3(9, 0, 0);
         Scene.Run(0.2f);
         Assert.Equal(0f, anim.localPosition.y);
+        // Cut short during the rise, the float still comes down for good.
+        field.transform.position = Vector3.zero;
+        owner.GetComponent<BuffManager>().AddBuff(new FloatBuff(3, field.GetComponent<Collider2D>()));
+        Scene.Run(0.2f);
+        field.transform.position = new Vector3(9, 0, 0);
+        Scene.Run(0.6f);
+        Assert.Equal(0f, anim.localPosition.y);
         Assert.Empty(Scene.Errors);
     }
 

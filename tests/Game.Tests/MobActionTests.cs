@@ -28,7 +28,7 @@ static class Arena
 		g.AddComponent<BattleController>();
 		var fx = g.AddComponent<ParticleHelper>();
 		fx.effectDie = fx.effectIceBomb = fx.effectTowerAttackBoom = Pre("fx", typeof(ParticleScaler));
-		fx.effectIce = Pre("ice", typeof(ParticleScaler), typeof(Renderer));
+		fx.effectIce = Pre("ice", typeof(SkeletonAnimation)); // its renderer comes with the skeleton
 		g.AddComponent<SoundManager>().bgmSounds = new BGMSounds { source = g.AddComponent<AudioSource>() };
 		var cam = With(Obj("Cam", 0), typeof(Shaker));
 		cam.tag = "MainCamera";
@@ -50,7 +50,7 @@ static class Arena
 	{
 		var go = Obj("Mob", x);
 		go.SetActive(false);
-		With(Obj("anim", x, go.transform), typeof(SkeletonAnimation), typeof(Renderer));
+		With(Obj("anim", x, go.transform), typeof(SkeletonAnimation));
 		var c = With(go, typeof(PolygonCollider2D), typeof(Creature), typeof(Walk)).GetComponent<Creature>();
 		c.GetComponent<Walk>().walkForce = 0;
 		With(go, acts).SetActive(true);

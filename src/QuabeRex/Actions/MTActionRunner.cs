@@ -17,8 +17,12 @@ namespace QuabeRex.Actions
 
         private readonly List<Running> _running = new List<Running>();
 
+        /// <summary>
+        /// Starts the action in place of the ones still running on this object.
+        /// </summary>
         public void Run(MTAction action)
         {
+            _running.Clear();
             action.Begin(transform);
             _running.Add(new Running { action = action, startTime = Time.time });
         }
