@@ -207,8 +207,9 @@ public static class BattleScene
 	{
 		GameObject go = Root("Tower", 0, GroundY + 1.5f);
 		go.AddComponent<HP>().maxHp = 1000;
-		// Wide enough that the tower's range (half the width) covers the whole field.
-		go.AddComponent<BoxCollider2D>().size = new Vector2(18, 3);
+		// The tower's body, which the mobs walk up to and attack; Tower.Update shoots the mobs
+		// within 8 of x = 0.
+		go.AddComponent<BoxCollider2D>().size = new Vector2(2, 3);
 		Tower tower = go.AddComponent<Tower>();
 		tower.anim = Child("TowerSkeleton", go, 0, 0).AddComponent<SkeletonAnimation>();
 		tower.diamondBone = Child("Diamond", go, 0, 2.5f);
@@ -229,7 +230,7 @@ public static class BattleScene
 	{
 		GameObject go = Root("MobWaveGenerator", 0, 0);
 		MobWaveGenerator waves = go.AddComponent<MobWaveGenerator>();
-		BossPrefab = Mob("Colossus", MobClassType.Boss, 600, 2.5f, 3, 6);
+		BossPrefab = Mob("Colossus", MobClassType.Boss, 600, 2.5f, 3, 6, 100);
 		BossActionColossus boss = BossPrefab.AddComponent<BossActionColossus>();
 		boss.spellInterval = S(2, 4);
 		boss.punchRangeX = 2;
@@ -239,9 +240,9 @@ public static class BattleScene
 
 		// Keys 0-2 are mobs, key 3 the boss; the waves of LevelConfig name them by prefabKey.
 		waves.mobPrefabs = new GameObject[] {
-			Mob("Grunt", MobClassType.Mob, 60, 1, 1.2f, 10),
-			Mob("Runner", MobClassType.Mob, 40, 0.8f, 1, 16),
-			Mob("Brute", MobClassType.Elite, 150, 1.3f, 1.6f, 8),
+			Mob("Grunt", MobClassType.Mob, 60, 1, 1.2f, 10, 20),
+			Mob("Runner", MobClassType.Mob, 40, 0.8f, 1, 16, 10),
+			Mob("Brute", MobClassType.Elite, 150, 1.3f, 1.6f, 8, 50),
 			BossPrefab,
 		};
 		waves.bossPrefab = BossPrefab;
@@ -256,8 +257,9 @@ public static class BattleScene
 
 	/// <summary>
 	/// A mob prefab. Drag 5 holds the walk (force per frame) to a steady pace of about walkForce / 5.5.
+	/// At the tower it hits for damage once a second.
 	/// </summary>
-	static GameObject Mob(string name, MobClassType cls, float hp, float width, float height, float walkForce)
+	static GameObject Mob(string name, MobClassType cls, float hp, float width, float height, float walkForce, float damage)
 	{
 		GameObject go = GameObject.CreatePrefab(name);
 		go.AddComponent<PolygonCollider2D>().size = new Vector2(width, height);
@@ -266,6 +268,9 @@ public static class BattleScene
 		go.AddComponent<BuffManager>();
 		go.AddComponent<Creature>().mobClass = cls;
 		go.AddComponent<Walk>().walkForce = walkForce;
+		Attacker attacker = go.AddComponent<Attacker>();
+		attacker.range = 0.2f;
+		attacker.damage = damage;
 		if (cls != MobClassType.Boss) {
 			go.AddComponent<OnHit>();
 		}

@@ -54,9 +54,10 @@ static class Program
 		}
 
 		BattleStats stats = BattleController.instance.BattleStats;
-		Console.WriteLine("End:   coin {0} (+{1}), diamond {2} (+{3}), weapon pieces {4} (+{5}), lives {6}",
+		HP tower = BattleScene.Tower.GetComponent<HP>();
+		Console.WriteLine("End:   coin {0} (+{1}), diamond {2} (+{3}), weapon pieces {4} (+{5}), lives {6}; tower HP {7} of {8}",
 			user.Coin, user.Coin - coin, user.Diamond, user.Diamond - diamond,
-			user.WeaponPieces, user.WeaponPieces - pieces, user.CurrentLife);
+			user.WeaponPieces, user.WeaponPieces - pieces, user.CurrentLife, tower.currentHp, tower.maxHp);
 		Console.WriteLine("Battle stats: coins {0}, diamonds {1}, weapon pieces {2}; treasure chests {3}; errors {4}",
 			stats.coinCollect, stats.diamondCollect, stats.weaponPieceCollect,
 			TreasureManager.Instance.Chests.Count, Scene.Errors.Count);

@@ -47,9 +47,7 @@ public class TowerMissile : MonoBehaviour {
             Creature creature = ((GameObject)mobs[i]).GetComponent<Creature>();
             creature.TakeHit(DamageSystem.GetDamageResult(SkillDataItem.damageDate));
         }
-        if (ParticleHelper.instance.effectTowerAttackBoom != null) {
-            ParticleHelper.instance.Show(ParticleHelper.instance.effectTowerAttackBoom, transform.position);
-        }
+        ParticleHelper.instance.Show(ParticleHelper.instance.effectTowerAttackBoom, transform.position);
         Destroy(gameObject);
     }
 }

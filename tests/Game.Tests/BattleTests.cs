@@ -53,9 +53,11 @@ public class BattleTests
     {
         Scene.Clear();
         var bc = Start();
-        BattleScene.Tower.TakeHit(1000);
-        Scene.Step();
+        // With the tower holding fire, wave 1 walks up to it and attacks it down.
+        BattleScene.Tower.Disable();
+        for (int i = 0; i < 60 * 60 && bc.state == GameState.Running; i++) Scene.Step();
         Assert.Equal(GameState.Finished, bc.state);
+        Assert.Contains(Mobs(), m => m.IsDoingAction(MobActionType.Attack));
         Assert.False(BattleScene.Tower.glowingBall.activeSelf);
         Assert.Equal(0, User.Instance.GetLevelPassedTimes(1));
         Assert.Equal(Count(Waves()[0]), Mobs().Length);

@@ -163,6 +163,19 @@ public class MobActionTests
 	}
 
 	[Fact]
+	public void AttackerHitsTheTowerInReachThenGivesWayToWalk()
+	{
+		Scene.Clear(); Build();
+		Creature c;
+		var a = Add<Attacker>(-9, out c); // touching the tower
+		a.range = 0.5f; a.damage = 10; a.interval = 0.5f;
+		Run(0.7f); Assert.Equal("Attack", Now(c));
+		Assert.Equal(("attack", 80f), (c.anim.state.GetCurrent(0).ToString(), T.GetComponent<HP>().currentHp));
+		c.transform.position = new Vector3(-8, 0, 0);
+		Run(0.1f); Assert.Equal("Walk", Now(c)); Assert.Equal(80, T.GetComponent<HP>().currentHp);
+	}
+
+	[Fact]
 	public void BouncerThrowsUpOnHero()
 	{
 		Scene.Clear(); Build();
