@@ -7,7 +7,8 @@ using System.Collections.Generic;
 /// of the level come one after another, the next as soon as the field is clear. The battle is won
 /// when no wave is left and no mob lives, and lost when the tower's HP runs out. A later turn of
 /// the same battle (StartBattle(false)) keeps the battle's totals, the skill weights, the chest
-/// timer and a revive stone already collected.
+/// timer and a revive stone already collected. A finished battle's exit is tracked once the items
+/// left on the field are credited, and then the game leaves the battle.
 /// </summary>
 public class BattleController : MonoBehaviour
 {
@@ -25,9 +26,12 @@ public class BattleController : MonoBehaviour
 	/// </summary>
 	public BattleTurnStats BattleStatsOnTurn { get; private set; }
 
-	Dictionary<int, GameObject> _mobs = new Dictionary<int, GameObject>();
+	// By id: ids rise as mobs come.
+	SortedDictionary<int, GameObject> _mobs = new SortedDictionary<int, GameObject>();
 	int[] _skillsRegistered;
 	Tower _tower;
+	// The level exit of a finished battle, tracked once the items left on the field are credited.
+	BattleTrackInfo _exitInfo;
 
 	void Awake()
 	{
@@ -73,6 +77,11 @@ public class BattleController : MonoBehaviour
 
 	void Update()
 	{
+		if (_exitInfo != null && state == GameState.Finished && !ItemsLeft()) {
+			Tracker.Instance.TrackLevelExit(_exitInfo.challengeResult == 1, _exitInfo);
+			_exitInfo = null;
+			GameController.Instance.LeaveBattle();
+		}
 		if (state != GameState.Running) {
 			return;
 		}
@@ -108,7 +117,25 @@ public class BattleController : MonoBehaviour
 		// After the last wave the generator's counter stands one past it.
 		info.wave = Mathf.Min(MobWaveGenerator.Instance.CurrentWave, LevelController.Instance.GetMaxWave());
 		info.skillsUsedNum = (int[])_skillsRegistered.Clone();
-		Tracker.Instance.TrackLevelExit(win, info);
+		_exitInfo = info;
+	}
+
+	/// <summary>
+	/// Whether an item is still to be credited: one on the field, or one flying to the UI (where
+	/// only the revive stone stays).
+	/// </summary>
+	static bool ItemsLeft()
+	{
+		BattleItemGenerator items = BattleItemGenerator.Instance;
+		if (items.battleItemHolder.transform.childCount > 0) {
+			return true;
+		}
+		foreach (Transform child in items.UIBattleItemHolder.transform) {
+			if (child.tag != "ResurrectionStone") {
+				return true;
+			}
+		}
+		return false;
 	}
 
 	public void RegisterMob(int id, GameObject mob)

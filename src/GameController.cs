@@ -12,7 +12,7 @@ public class GameController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// True once the battle scene has started.
+	/// True from the start of the battle scene until the battle is over.
 	/// </summary>
 	public bool IsInBattleEnv { get; private set; }
 
@@ -20,6 +20,15 @@ public class GameController : MonoBehaviour
 	{
 		IsInBattleEnv = true;
 		BattleController.instance.StartBattle(true);
+		SoundManager.Instance.ChangeBgm();
+	}
+
+	/// <summary>
+	/// Leaves the battle that is over, and its music for the peripheral one.
+	/// </summary>
+	public void LeaveBattle()
+	{
+		IsInBattleEnv = false;
 		SoundManager.Instance.ChangeBgm();
 	}
 }

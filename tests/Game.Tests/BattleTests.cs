@@ -21,6 +21,7 @@ public class BattleTests
     public void BattleFromGameControllerSpawnsWavesAndIsWon()
     {
         Scene.Clear();
+        QuabeRex.Analytics.Sent.Clear();
         var bc = Start();
         Assert.Equal(GameState.Running, bc.state);
         Assert.Equal(Count(Waves()[0]), bc.GetMobsInRadius(0, 100).Count);
@@ -31,13 +32,19 @@ public class BattleTests
         Assert.Empty(Mobs());
         Assert.Equal(Waves().Length + 1, BattleScene.WaveGenerator.CurrentWave);
         Assert.Equal(1, User.Instance.GetLevelPassedTimes(1));
-        // Drops of the killed mobs are collected once the battle is over.
-        Scene.Run(1);
-        Assert.True(bc.BattleStats.coinCollect > 0);
+        // Drops of the killed mobs are collected once the battle is over; then the exit is tracked
+        // with all of them, and the game leaves the battle and its music.
+        Assert.True(GameController.Instance.IsInBattleEnv);
+        Scene.Run(3);
+        var st = bc.BattleStats;
+        Assert.True(st.coinCollect > 0);
+        Assert.Contains($"|0.{st.coinCollect},2.{st.diamondCollect},3.{st.weaponPieceCollect}|", QuabeRex.Analytics.Sent.Single(l => l.StartsWith("Track: levelPass")));
+        Assert.False(GameController.Instance.IsInBattleEnv);
+        Assert.Equal("bgm_menu", SoundManager.Instance.bgmSounds.source.clip.name);
     }
 
     [Fact]
-    public void AMobHitTwiceInItsDyingFrameDiesOnceAndLeavesTheQueries()
+    public void DeadMobsLeaveTheQueriesWhichKeepTheOrderMobsCameIn()
     {
         Scene.Clear();
         var bc = Start();
@@ -46,6 +53,9 @@ public class BattleTests
         mob.TakeHit(new DamageResultData(1000, false));
         Assert.Equal(Count(Waves()[0]) - 1, bc.GetMobsInRadius(0, 100).Count);
         Assert.Single(Object.FindObjectsOfType<ParticleScaler>());
+        foreach (var m in Mobs()) m.TakeHit(new DamageResultData(1000, false));
+        Scene.Step(); // wave 2 comes
+        Assert.Equal(Mobs().Select(m => m.gameObject), bc.GetMobsInRadius(0, 100).Cast<GameObject>());
     }
 
     [Fact]

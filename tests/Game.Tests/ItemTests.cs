@@ -62,6 +62,7 @@ public class ItemTests
         foreach (var t in new[] { typeof(ResurrectionManager), typeof(Tracker), typeof(LevelController), typeof(BattleController) }) g.AddComponent(t);
         g.AddComponent<ParticleHelper>().effectDie = Pre("die", typeof(ParticleScaler));
         g.AddComponent<SoundManager>().bgmSounds = new BGMSounds { source = g.AddComponent<AudioSource>() };
+        g.AddComponent<GameController>().enabled = false; // the tests start the battles
         g.SetActive(true);
         Scene.Step();
     }

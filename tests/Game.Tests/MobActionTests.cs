@@ -8,7 +8,7 @@ static class Arena
 {
 	public static Tower T;
 	public static Hero H;
-	static int _id;
+	static int _id = -1000000; // rising, as spawned ids do, and below them
 
 	public static Section S(float v) { return new Section { min = v, max = v }; }
 	public static GameObject With(GameObject g, params System.Type[] ts) { foreach (var t in ts) g.AddComponent(t); return g; }
@@ -54,7 +54,7 @@ static class Arena
 		var c = With(go, typeof(PolygonCollider2D), typeof(Creature), typeof(Walk)).GetComponent<Creature>();
 		c.GetComponent<Walk>().walkForce = 0;
 		With(go, acts).SetActive(true);
-		c.Init(--_id, 0, T.gameObject, null); // spawned ids are > 0
+		c.Init(++_id, 0, T.gameObject, null);
 		BattleController.instance.RegisterMob(_id, go);
 		return c;
 	}
