@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using QuabeRex.GoogleAPI;
 using UnityEngine;
 
 /// <summary>
@@ -118,36 +121,20 @@ public static class BattleScene
 		DropConfig.diamondDropNum = new int[] { 1, 3, 10 };
 
 		TowerConfig = go.AddComponent<TowerConfig>();
-		TowerConfig.maxLevel = 2;
-		TowerConfig.levels = new AllyLevelInfo[] { null, AllyLevel(1, 0, 25, 0.4f), AllyLevel(2, 800, 35, 0.35f) };
 
 		HeroConfig = go.AddComponent<HeroConfig>();
 		HeroConfig.maxLevel = 2;
 		HeroConfig.levels = new AllyLevelInfo[] { null, AllyLevel(1, 0, 10, 0.5f), AllyLevel(2, 600, 15, 0.45f) };
 
-		SkillConfig skills = go.AddComponent<SkillConfig>();
-		skills.heroSkillInfos = new List<HeroSkillInfo>();
-		for (int t = 0; t < (int)HeroSkillType.Max; t++) {
-			skills.heroSkillInfos.Add(new HeroSkillInfo {
-				type = (HeroSkillType)t,
-				limitHerolevel = t * 2,
-				infos = new List<SkillLevelInfo> {
-					new SkillLevelInfo { level = 1, damage = 40, duration = 3, cost = 200, extra = 0.3f },
-					new SkillLevelInfo { level = 2, damage = 60, duration = 4, cost = 500, extra = 0.4f },
-				},
-			});
+		go.AddComponent<SkillConfig>();
+		go.AddComponent<ResurrectionConfig>();
+
+		// As the editor's import does before the scene is saved, the configs re-read their values
+		// from the design spreadsheet's worksheets, shipped as CSV exports in data/.
+		MTSpreadsheet doc = MTSpreadsheet.Load(Path.Combine(AppContext.BaseDirectory, "data"));
+		foreach (Config config in go.GetComponents<Config>()) {
+			config.UpdateConfig(doc);
 		}
-
-		ResurrectionConfig resurrection = go.AddComponent<ResurrectionConfig>();
-		resurrection.resurrectionStoneDropSection = S(0, 1);
-		resurrection.normalResurrectSection = S(8, 12);
-		resurrection.fastResurrectSection = S(5, 8);
-
-		go.AddComponent<LangConfig>().entries = new LangEntry[] {
-			new LangEntry { key = "Coin", value = "Coins" },
-			new LangEntry { key = "Diamond", value = "Diamonds" },
-			new LangEntry { key = "WeaponPiece", value = "Weapon pieces" },
-		};
 	}
 
 	static void BuildManagers()

@@ -80,6 +80,16 @@ public class ConfigTests
 	}
 
 	[Fact]
+	public void TheExampleSceneImportsTheShippedWorksheets()
+	{
+		Scene.Clear();
+		BattleScene.Build();
+		Assert.Equal(25f, Config.Get<TowerConfig>().GetLevelInfo(1).attackData.damage.baseHarm.baseHarm);
+		Assert.Equal(500UL, Config.Get<SkillConfig>().GetLevelInfo(HeroSkillType.Freeze, 2).cost);
+		Assert.Equal(8f, Config.Get<ResurrectionConfig>().normalResurrectSection.min);
+	}
+
+	[Fact]
 	public void SystemItemTextsGoThroughLangConfig()
 	{
 		Scene.Clear();

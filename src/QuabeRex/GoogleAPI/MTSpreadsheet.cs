@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 
 namespace QuabeRex.GoogleAPI
 {
@@ -8,6 +9,19 @@ namespace QuabeRex.GoogleAPI
     public class MTSpreadsheet
     {
         private readonly Dictionary<string, MTWorksheet> _worksheets = new Dictionary<string, MTWorksheet>();
+
+        /// <summary>
+        /// The spreadsheet of the CSV exports in a folder: one file a worksheet, named by its title.
+        /// </summary>
+        public static MTSpreadsheet Load(string folder)
+        {
+            var doc = new MTSpreadsheet();
+            foreach (var file in Directory.GetFiles(folder, "*.csv"))
+            {
+                doc.Add(Path.GetFileNameWithoutExtension(file), File.ReadAllText(file));
+            }
+            return doc;
+        }
 
         /// <summary>
         /// Adds (or replaces) the worksheet of that title from its CSV text.
