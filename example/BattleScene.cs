@@ -5,9 +5,9 @@ using QuabeRex.GoogleAPI;
 using UnityEngine;
 
 /// <summary>
-/// The battle scene as the Unity scene file holds it: camera, configs with their values (some imported from data/), the
-/// player's starting state, hero, tower, mob waves with one boss, the item generator with its pool,
-/// and the managers. Every root object is built inactive and activated at the end, configs and
+/// The battle scene as the Unity scene file holds it: camera, configs with their values (some
+/// imported from data/), the player's starting state, hero, tower, mob waves with one boss, the
+/// item generator with its pool, and the managers. Every root object is built inactive and activated at the end, configs and
 /// managers first, as a scene load wakes them.
 /// </summary>
 public static class BattleScene

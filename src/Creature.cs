@@ -74,8 +74,9 @@ public class Creature : MonoBehaviour
 	/// </summary>
 	void Update()
 	{
-		if (hp.alive && _buffManager.GetDoTDps() > 0) {
-			hp.TakeHit(_buffManager.GetDoTDps() * Time.deltaTime);
+		float dps = _buffManager.GetDoTDps();
+		if (hp.alive && dps > 0) {
+			hp.TakeHit(dps * Time.deltaTime);
 			if (!hp.alive) {
 				Die();
 				return;
