@@ -99,7 +99,7 @@ public class MobGenerator : MonoBehaviour
 			// The x offset lies between -2.5 and 2.5.
 			float offsetX = (UnityEngine.Random.value - 0.5f) * 5;
 			Vector3 offset = Vector3.left * offsetX;
-			SpawnMobAt(type, spawns.mobLeft.transform.localPosition + offset);
+			SpawnMobAt(type, spawns.mobLeft.transform.position + offset);
 			
 			if (developMode.OnlyLeft) 
 			{
@@ -108,7 +108,7 @@ public class MobGenerator : MonoBehaviour
 			
 			offsetX = (UnityEngine.Random.value - 0.5f) * 5;		
 			offset = Vector3.left * offsetX;
-			SpawnMobAt(type, spawns.mobRight.transform.localPosition + offset);
+			SpawnMobAt(type, spawns.mobRight.transform.position + offset);
 		}
 	}
 	

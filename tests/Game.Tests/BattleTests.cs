@@ -116,8 +116,9 @@ public class BattleTests
         mg.mobPrefabs = BattleScene.WaveGenerator.mobPrefabs.Take(2).ToArray();
         mg.bossPrefab = BattleScene.BossPrefab;
         mg.spawns = new Spawns { mobLeft = new GameObject(), mobRight = new GameObject() };
-        mg.spawns.mobLeft.transform.position = new Vector3(-6, 0, 0);
-        mg.spawns.mobRight.transform.position = new Vector3(6, 0, 0);
+        var points = new GameObject().transform; // the points lie at y = 0 under a parent at y = -3
+        points.position = new Vector3(0, -3, 0);
+        foreach (var (p, x) in new[] { (mg.spawns.mobLeft, -6), (mg.spawns.mobRight, 6) }) { p.transform.position = new Vector3(x, 0, 0); p.transform.SetParent(points); }
         mg.tower = BattleScene.Tower;
         mg.mobAmountPerWave = 2;
         mg.maxWaveCount = 2;
@@ -143,6 +144,7 @@ public class BattleTests
         Scene.Step();
         Assert.Equal(new[] { "Colossus(Clone)", "Runner(Clone)", "Runner(Clone)" }, Mobs().Select(m => m.name).OrderBy(n => n));
         Assert.Equal(0, OnRight());
+        Assert.All(Mobs(), m => Assert.InRange(m.transform.position.y, -1, 1));
         Assert.Empty(Scene.Errors);
     }
 }
