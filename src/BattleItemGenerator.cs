@@ -307,8 +307,8 @@ public class BattleItemGenerator : MonoBehaviour {
             itemNum = totalValue;
         }
 
-        // Integer division happens before the float conversion. For example, 7 over 3 pieces gives
-        // 2 per piece.
+        // Integer division happens before the float conversion, and the first piece also carries
+        // the remainder. For example, 7 over 3 pieces gives 3, 2 and 2.
         float costForEachCoinItem = totalValue / itemNum;
         int force = 0;
         GameObject coin = null;
@@ -330,10 +330,10 @@ public class BattleItemGenerator : MonoBehaviour {
                 AddForce(shootDirection * force);
 
             if (type == BattleItemType.Coin) {
-                coin.GetComponent<CoinInBattle>().Cost = costForEachCoinItem;
+                coin.GetComponent<CoinInBattle>().Cost = costForEachCoinItem + (i == 0 ? totalValue % itemNum : 0);
                 coin.GetComponent<CoinInBattle>().FlyDestination = _uiPositions[0];
             } else if (type == BattleItemType.WeaponPiece) {
-                coin.GetComponent<WeaponPieceInBattle>().Num = (ulong)costForEachCoinItem;
+                coin.GetComponent<WeaponPieceInBattle>().Num = (ulong)(costForEachCoinItem + (i == 0 ? totalValue % itemNum : 0));
             }
         }
     }

@@ -51,13 +51,17 @@ public class CoinChestInBattle : BaseBattleItem {
         collectable = false;
         OpenCase(true); // 更改箱子状态
 
-        // From 6 to 11 coins; CoinValue/itemNum uses integer division.
+        // From 6 to 11 coins; CoinValue/itemNum uses integer division, and what the coins can't
+        // share evenly is credited at once.
         int itemNum = Random.Range(6, 12);
         if (CoinValue < itemNum && CoinValue > 0) {
             itemNum = CoinValue;
         }
 
         float costForEachCoinItem = CoinValue / itemNum;
+        ulong rest = (ulong)(CoinValue % itemNum);
+        User.Instance.AddGoodsSimply(SystemItemType.Coin, rest);
+        BattleController.instance.BattleStats.coinCollect += rest;
 
         Vector2 genePos = new Vector2(transform.position.x, transform.position.y + .2f);
 

@@ -51,7 +51,9 @@ public class Stealth : MobAction
 	
 	public override void Exit ()
 	{
-		this._sa.Skeleton.A = 1;
+		if (null != _sa) {
+			this._sa.Skeleton.A = 1;
+		}
 	}
 	
 	protected override void CheckExit ()
@@ -105,6 +107,11 @@ public class Stealth : MobAction
 	
 	public  override void Execute ()
 	{
+		// Enter can't refuse, so an action entered with no skeleton leaves on its first frame.
+		if (null == _sa) {
+			StopAndClear ();
+			return;
+		}
 		switch (_state) {
 		case StealthState.enterStealth: 
 			DoStealth ();
