@@ -113,7 +113,9 @@ public class BattleItemGenerator : MonoBehaviour {
         _skillItemCD.StartCount(_config.skillDropSection.randomValue);
 
         // The chest timer is armed only on the first entry. Once a chest drops the timer goes
-        // inactive and stays that way, so at most one sky chest falls per battle.
+        // inactive and stays that way, so at most one sky chest falls per battle. The count restarts
+        // from the time OnEnd saved when the last turn or battle finished, so a later turn goes on
+        // where the lost one stopped.
         if (firstTime) {
             _treasureCD.Active = true;
         }

@@ -139,14 +139,20 @@ public class ItemTests
     }
 
     [Fact]
-    public void ReviveStone()
+    public void ALaterTurnDropsTheReviveStoneAndGoesOnWithTheChest()
     {
         Scene.Clear();
         Build();
         var (bc, ui) = (BattleController.instance, gen.UIBattleItemHolder.transform);
         bc.StartBattle(true);
-        bc.StartBattle(false); // turn 2
         Run(2);
+        MobWaveGenerator.Instance.tower.TakeHit(1000);
+        Run(5);
+        bc.StartBattle(false); // turn 2: the sky chest, 1 s away at the loss, falls 1 s in
+        Run(0.9f);
+        Assert.Empty(Items<TreasureInBattle>());
+        Run(1.1f);
+        Assert.Single(Items<TreasureInBattle>());
         var stone = Items<ReStoneInBattle>().Single();
         Hit(stone, hero);
         Run(2);
