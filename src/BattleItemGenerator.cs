@@ -331,11 +331,12 @@ public class BattleItemGenerator : MonoBehaviour {
             coin.GetComponent<Rigidbody2D>().
                 AddForce(shootDirection * force);
 
+            float pieceValue = costForEachCoinItem + (i == 0 ? totalValue % itemNum : 0);
             if (type == BattleItemType.Coin) {
-                coin.GetComponent<CoinInBattle>().Cost = costForEachCoinItem + (i == 0 ? totalValue % itemNum : 0);
+                coin.GetComponent<CoinInBattle>().Cost = pieceValue;
                 coin.GetComponent<CoinInBattle>().FlyDestination = _uiPositions[0];
             } else if (type == BattleItemType.WeaponPiece) {
-                coin.GetComponent<WeaponPieceInBattle>().Num = (ulong)(costForEachCoinItem + (i == 0 ? totalValue % itemNum : 0));
+                coin.GetComponent<WeaponPieceInBattle>().Num = (ulong)pieceValue;
             }
         }
     }
