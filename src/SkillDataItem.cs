@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// The damage and buffs one hit applies, shared by every missile it is given to.
 /// </summary>
 public class SkillDataItem{
-	public DamageData damageDate;
+	public DamageData damageData;
 	public List<Buff> buffs = new List<Buff>();
 }
 

@@ -58,7 +58,7 @@ public class TargetMissile : MonoBehaviour {
     }
 
     void Hit() {
-        _target.GetComponent<Creature>().TakeHit(DamageSystem.GetDamageResult(_item.damageDate));
+        _target.GetComponent<Creature>().TakeHit(DamageSystem.GetDamageResult(_item.damageData));
         for (int i = 0; i < _item.buffs.Count; i++) {
             _target.GetComponent<BuffManager>().AddBuff(_item.buffs[i]);
         }

@@ -108,7 +108,7 @@ public class Tower : MonoBehaviour {
         var tm = go.GetComponent<TowerMissile>();
         tm.Active = true;
         tm.SkillDataItem = new SkillDataItem();
-        tm.SkillDataItem.damageDate = _damageData;
+        tm.SkillDataItem.damageData = _damageData;
         tm.SetDest(attackPosition);
 
         SoundManager.Instance.PlaySound(SoundManager.Instance.towerAttack);

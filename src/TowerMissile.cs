@@ -45,7 +45,7 @@ public class TowerMissile : MonoBehaviour {
         ArrayList mobs = BattleController.instance.GetMobsInRadius(_dest.x, hitRadius);
         for (int i = 0; i < mobs.Count; i++) {
             Creature creature = ((GameObject)mobs[i]).GetComponent<Creature>();
-            creature.TakeHit(DamageSystem.GetDamageResult(SkillDataItem.damageDate));
+            creature.TakeHit(DamageSystem.GetDamageResult(SkillDataItem.damageData));
         }
         ParticleHelper.instance.Show(ParticleHelper.instance.effectTowerAttackBoom, transform.position);
         Destroy(gameObject);

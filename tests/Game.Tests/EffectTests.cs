@@ -6,7 +6,7 @@ public class EffectTests
     static GameObject Obj(float x = 0, float y = 0) { var g = new GameObject(); g.transform.position = new Vector3(x, y, 0); return g; }
     static Creature Mob(float x) { return Obj(x).AddComponent<Creature>(); }
     static GameObject Pre<T>(string n = "p") where T : Component { var p = GameObject.CreatePrefab(n); p.AddComponent<T>(); return p; }
-    static SkillDataItem Item(float harm, params Buff[] bs) { var i = new SkillDataItem { damageDate = new DamageData(harm, 0, 0, 0) }; i.buffs.AddRange(bs); return i; }
+    static SkillDataItem Item(float harm, params Buff[] bs) { var i = new SkillDataItem { damageData = new DamageData(harm, 0, 0, 0) }; i.buffs.AddRange(bs); return i; }
 
     [Fact]
     public void TowerMissileHitsItsMobWithTowerConfigDamage()
