@@ -90,54 +90,54 @@ public class SkillConfig : Config
 				// Each row holds all five skills side by side, three or four columns per skill
 				// starting at column 2. Moving a column in the sheet means shifting these indices.
 				var info = GetHeroSkillInfoOrInit(HeroSkillType.Enrage);
-				var right2 = new SkillLevelInfo();
-				right2.level = level;
-				right2.damage = skillUpgradeWs.GetFloatValue(r, 2);
-				right2.extra = skillUpgradeWs.GetFloatValue(r, 3);
-				right2.duration = skillUpgradeWs.GetFloatValue(r, 4);
-				right2.cost = (ulong)skillUpgradeWs.GetIntValue(r, 5);
-				info.infos.Add(right2);
+				var levelInfo = new SkillLevelInfo();
+				levelInfo.level = level;
+				levelInfo.damage = skillUpgradeWs.GetFloatValue(r, 2);
+				levelInfo.extra = skillUpgradeWs.GetFloatValue(r, 3);
+				levelInfo.duration = skillUpgradeWs.GetFloatValue(r, 4);
+				levelInfo.cost = (ulong)skillUpgradeWs.GetIntValue(r, 5);
+				info.infos.Add(levelInfo);
 			}
 			//爆炸
 			{
 				var info = GetHeroSkillInfoOrInit(HeroSkillType.Explosion);
-				var right2 = new SkillLevelInfo();
-				right2.level = level;
-				right2.damage = skillUpgradeWs.GetFloatValue(r, 6);
-				right2.duration = skillUpgradeWs.GetFloatValue(r, 7);
-				right2.cost = (ulong)skillUpgradeWs.GetIntValue(r, 8);
-				info.infos.Add(right2);
+				var levelInfo = new SkillLevelInfo();
+				levelInfo.level = level;
+				levelInfo.damage = skillUpgradeWs.GetFloatValue(r, 6);
+				levelInfo.duration = skillUpgradeWs.GetFloatValue(r, 7);
+				levelInfo.cost = (ulong)skillUpgradeWs.GetIntValue(r, 8);
+				info.infos.Add(levelInfo);
 			}
 			//冰冻
 			{
 				var info = GetHeroSkillInfoOrInit(HeroSkillType.Freeze);
-				var right2 = new SkillLevelInfo();
-				right2.level = level;
-				right2.damage = skillUpgradeWs.GetFloatValue(r, 9);
-				right2.extra = skillUpgradeWs.GetFloatValue(r, 10);
-				right2.duration = skillUpgradeWs.GetFloatValue(r, 11);
-				right2.cost = (ulong)skillUpgradeWs.GetIntValue(r, 12);
-				info.infos.Add(right2);
+				var levelInfo = new SkillLevelInfo();
+				levelInfo.level = level;
+				levelInfo.damage = skillUpgradeWs.GetFloatValue(r, 9);
+				levelInfo.extra = skillUpgradeWs.GetFloatValue(r, 10);
+				levelInfo.duration = skillUpgradeWs.GetFloatValue(r, 11);
+				levelInfo.cost = (ulong)skillUpgradeWs.GetIntValue(r, 12);
+				info.infos.Add(levelInfo);
 			}
 			//神圣护盾
 			{
 				var info = GetHeroSkillInfoOrInit(HeroSkillType.HolyShield);
-				var right2 = new SkillLevelInfo();
-				right2.level = level;
-				right2.damage = skillUpgradeWs.GetFloatValue(r, 13);
-				right2.duration = skillUpgradeWs.GetFloatValue(r, 14);
-				right2.cost = (ulong)skillUpgradeWs.GetIntValue(r, 15);
-				info.infos.Add(right2);
+				var levelInfo = new SkillLevelInfo();
+				levelInfo.level = level;
+				levelInfo.damage = skillUpgradeWs.GetFloatValue(r, 13);
+				levelInfo.duration = skillUpgradeWs.GetFloatValue(r, 14);
+				levelInfo.cost = (ulong)skillUpgradeWs.GetIntValue(r, 15);
+				info.infos.Add(levelInfo);
 			}
 			//黑洞
 			{
 				var info = GetHeroSkillInfoOrInit(HeroSkillType.BlackHole);
-				var right2 = new SkillLevelInfo();
-				right2.level = level;
-				right2.damage = skillUpgradeWs.GetFloatValue(r, 16);
-				right2.duration = skillUpgradeWs.GetFloatValue(r, 17);
-				right2.cost = (ulong)skillUpgradeWs.GetIntValue(r, 18);
-				info.infos.Add(right2);
+				var levelInfo = new SkillLevelInfo();
+				levelInfo.level = level;
+				levelInfo.damage = skillUpgradeWs.GetFloatValue(r, 16);
+				levelInfo.duration = skillUpgradeWs.GetFloatValue(r, 17);
+				levelInfo.cost = (ulong)skillUpgradeWs.GetIntValue(r, 18);
+				info.infos.Add(levelInfo);
 			}
 		}
 		
