@@ -29,8 +29,8 @@ public class BossActionPerishTree : BossAction {
                 Quaternion.identity
             ) as GameObject;
 
-            SpellPerishField ball = go.GetComponent<SpellPerishField>();
-            ball.duration = fieldDuration;
+            SpellPerishField field = go.GetComponent<SpellPerishField>();
+            field.duration = fieldDuration;
         }
         
         OnCastDone();

@@ -12,13 +12,13 @@ public class MobSpawns
 [Serializable]
 public class MobBasicInfo
 {
-	public MobBasicInfo(int hp, float s, float m, float w, float j)
+	public MobBasicInfo(int hp, float summonRate, float mass, float walkForce, float jumpForce)
 	{
 		this.maxHp = hp;
-		this.summonRate = s;
-		this.mass = m;
-		this.walkForce = w;
-		this.jumpForce = j;
+		this.summonRate = summonRate;
+		this.mass = mass;
+		this.walkForce = walkForce;
+		this.jumpForce = jumpForce;
 	}
 	
 	public int	 maxHp;

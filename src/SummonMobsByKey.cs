@@ -23,7 +23,7 @@ public class SummonMobsByKey : MobAction
 	int		summonCount;
 	int		_summonKey;
 	
-	MobWaveGenerator _instance;
+	MobWaveGenerator _mobWaveGenerator;
 
 	protected override void Awake ()
 	{
@@ -35,7 +35,7 @@ public class SummonMobsByKey : MobAction
 	{
 		base.Start ();
 		DetermineNextSummon ();
-		_instance = MobWaveGenerator.Instance;
+		_mobWaveGenerator = MobWaveGenerator.Instance;
 	}
 
 	protected override void CheckEnter()
@@ -70,7 +70,7 @@ public class SummonMobsByKey : MobAction
 	{
 		int key = _summonKey;
 		// Each batch is one mob at the creature's centre, placed on the summon layer.
-		_instance.SpawnMobBatch (mobKeys[key].key, _creature.CenterPosition, 0, mobKeys[key].size, 1, mobKeys[key].info, 0, true);
+		_mobWaveGenerator.SpawnMobBatch (mobKeys[key].key, _creature.CenterPosition, 0, mobKeys[key].size, 1, mobKeys[key].info, 0, true);
 	}
 	
 	public override void Enter()

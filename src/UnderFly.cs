@@ -33,8 +33,8 @@ public class UnderFly : MobAction
 		float force = underflyForce * _creature.SpeedFactor;
 		// Scaling by mass keeps the acceleration the same for any mass. With force 20 and mass 2,
 		// a force of 40 is added along direction.
-		Vector2 velocity = _creature.direction * force * _rigidBody.mass;
-		_rigidBody.AddRelativeForce(velocity);
+		Vector2 forceVector = _creature.direction * force * _rigidBody.mass;
+		_rigidBody.AddRelativeForce(forceVector);
 		
 		// Inside that distance from the tower, the current facing is kept.
 		if (Mathf.Abs (_towerPositionX - transform.position.x) > distanceToTowerWhenTurn)

@@ -36,7 +36,7 @@ public class Walk : MobAction
 	{
 		float force = walkForce * _creature.SpeedFactor;
 		// Multiplying by mass gives the same acceleration whatever the body's mass.
-		Vector2 velocity = _creature.direction * force * _rigidBody.mass;
-		_rigidBody.AddRelativeForce(velocity);
+		Vector2 forceVector = _creature.direction * force * _rigidBody.mass;
+		_rigidBody.AddRelativeForce(forceVector);
 	}
 }
