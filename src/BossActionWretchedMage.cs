@@ -34,7 +34,7 @@ public class BossActionWretchedMage : BossAction {
 
     void CreateBall() {
         for (int i = 0; i < ballAmount; i++) {
-            GameObject ball = (GameObject)Instantiate(ballPrefab);
+            GameObject ball = Instantiate(ballPrefab);
             SpellWretchedMageBall script = ball.GetComponent<SpellWretchedMageBall>();
             script.lifetime = ballLifeTime;
             script.freezeTime = ballFreezeTime;

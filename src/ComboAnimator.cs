@@ -52,7 +52,7 @@ public class ComboAnimator : MonoBehaviour {
         _anim.state.ClearTrack(animTrack);
         _anim.state.SetAnimation(animTrack, one.name, false);
         if (bladeShadowPrefab != null) {
-            GameObject shadow = (GameObject)Instantiate(bladeShadowPrefab);
+            GameObject shadow = Instantiate(bladeShadowPrefab);
             shadow.transform.SetParent(transform, false);
             shadow.AddComponent<QuabeRex.SpineDestroyer>();
             shadow.GetComponent<QuabeRex.SpineDestroyer>().animationName = one.name;

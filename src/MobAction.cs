@@ -160,7 +160,7 @@ public class MobAction : MonoBehaviour
 	{
 		// Rows are this action and columns the other, both found through MobActionCoexistIndex. The
 		// table is not symmetric: FreeFly's row allows Walk but Walk's row does not allow FreeFly.
-		return MobActionCoexist[MobActionCoexistIndex[(int)(this._type)], MobActionCoexistIndex[(int)(action._type)]];
+		return MobActionCoexist[MobActionCoexistIndex[(int)this._type], MobActionCoexistIndex[(int)action._type]];
 	}
 	
 	//---------------------------------------------------------------------------

@@ -14,7 +14,7 @@ public class SkeletonUtilityKinematicShadow : MonoBehaviour {
 
     void Start () {
         //Clone yourself
-        shadowRoot = Instantiate(gameObject) as GameObject;
+        shadowRoot = Instantiate(gameObject);
         if (hideShadow)
             shadowRoot.hideFlags = HideFlags.HideInHierarchy;
         if (parent == null)

@@ -16,7 +16,7 @@ public class SpellInfernalBall : MonoBehaviour {
     void Start() {
         // Arrival time and the explosion both use FLY_TIME, so the ball explodes just as it
         // reaches targetPos.
-        this.RunAction(new MTMoveTo(FLY_TIME, (Vector3)targetPos));
+        this.RunAction(new MTMoveTo(FLY_TIME, targetPos));
         Invoke("Explode", FLY_TIME);
     }
 
