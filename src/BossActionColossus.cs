@@ -32,8 +32,7 @@ public class BossActionColossus : BossAction {
         // The punch counter restarts on each cast so PUNCH_X is read from the start.
         _punchNo = 0;
         for (int i = 0; i < TOTAL_PUCNHES; i++) {
-            float punchTime = PUNCH_INTERVALS[i];
-            Invoke("DoPunch", punchTime);
+            Invoke("DoPunch", PUNCH_INTERVALS[i]);
         }
         ScheduleCastDone(PUNCH_INTERVALS[TOTAL_PUCNHES]);
     }
@@ -43,8 +42,7 @@ public class BossActionColossus : BossAction {
         	transform.position.x,
         	_punchRange
        	);
-        float fromX = transform.position.x;
-        Hero heroInRange = BattleController.instance.GetHeroInRadius(fromX, _punchRange);
+        Hero heroInRange = BattleController.instance.GetHeroInRadius(transform.position.x, _punchRange);
         if (heroInRange != null) {
             // The hero shares the knockback loop with the mobs.
             mobsInRangeList.Add(heroInRange.gameObject);

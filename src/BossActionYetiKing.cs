@@ -63,8 +63,7 @@ public class BossActionYetiKing : BossAction {
 
     void DoStrike() {
         ArrayList targetList = BattleController.instance.GetMobsInRadius(transform.position.x, _punchRange);
-        float posX = transform.position.x;
-        Hero hero = BattleController.instance.GetHeroInRadius(posX, _punchRange);
+        Hero hero = BattleController.instance.GetHeroInRadius(transform.position.x, _punchRange);
         if (hero != null) {
             targetList.Add(hero.gameObject);
         }
