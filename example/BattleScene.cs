@@ -60,9 +60,9 @@ public static class BattleScene
 		Tower = BuildTower();
 
 		GameObject itemHolder = Root("BattleItems", 0, 0);
-		GameObject items = Root("BattleItemGenerator", 0, 0);
-		items.AddComponent<ObjectPool>().entries = PoolEntries();
-		ItemGenerator = items.AddComponent<BattleItemGenerator>();
+		GameObject generatorObj = Root("BattleItemGenerator", 0, 0);
+		generatorObj.AddComponent<ObjectPool>().entries = PoolEntries();
+		ItemGenerator = generatorObj.AddComponent<BattleItemGenerator>();
 		ItemGenerator.skillItemPrefabs = SkillOrbPrefabs();
 		ItemGenerator.battleItemHolder = itemHolder;
 		ItemGenerator.UIBattleItemHolder = uiHolder;

@@ -106,8 +106,8 @@ public class Tracker : MTTracker
             p7 = string.Empty + info.challengeResult;
         }
         
-        // The keys 0, 2 and 3 tag coin, diamond and weapon piece counts in the "key.value" format.
-        string p8 = string.Format("{0},{1},{2}", FormatTrackStr(0, info.stats.coinCollect), FormatTrackStr(2, info.stats.diamondCollect) , FormatTrackStr(3, info.stats.weaponPieceCollect));
+        // Each count is tagged with its SystemItemType in the "key.value" format.
+        string p8 = string.Format("{0},{1},{2}", FormatTrackStr((int)SystemItemType.Coin, info.stats.coinCollect), FormatTrackStr((int)SystemItemType.Diamond, info.stats.diamondCollect) , FormatTrackStr((int)SystemItemType.WeaponPiece, info.stats.weaponPieceCollect));
         var p9 = string.Empty + info.wave;
         var p10 = string.Empty + info.useStone;
         var p11 = FormatTrackStr(user.CurrWeaponType, info.heroSkillUsedNum);

@@ -56,8 +56,8 @@ public class ItemTests
         gen.battleItemHolder = Go("items");
         gen.UIBattleItemHolder = Go("ui");
         gen.UIBattleItems = new[] { Go("ui0", -300), Go("ui1", 300) };
-        gen.skillItemPrefabs = Enumerable.Range(0, 5).Select(i => Pre("skill" + i, typeof(SkillInBattle))).ToArray();
-        for (int i = 0; i < 5; i++) gen.skillItemPrefabs[i].GetComponent<SkillInBattle>().type = (HeroSkillType)i;
+        gen.skillItemPrefabs = Enumerable.Range(0, (int)HeroSkillType.Max).Select(i => Pre("skill" + i, typeof(SkillInBattle))).ToArray();
+        for (int i = 0; i < gen.skillItemPrefabs.Length; i++) gen.skillItemPrefabs[i].GetComponent<SkillInBattle>().type = (HeroSkillType)i;
         g.AddComponent<TreasureManager>().interval = S(3);
         foreach (var t in new[] { typeof(ResurrectionManager), typeof(Tracker), typeof(LevelController), typeof(BattleController) }) g.AddComponent(t);
         g.AddComponent<ParticleHelper>().effectDie = Pre("die", typeof(ParticleScaler));

@@ -94,7 +94,7 @@ public class PlayerTests : IDisposable
         u.FairyLevel = 3;
         u.CurrWeaponType = 2;
         u.SetWeaponLevel(2, 4);
-        u.SetHeroSkillLevel((HeroSkillType)1, 3);
+        u.SetHeroSkillLevel(HeroSkillType.Explosion, 3);
         u.AddLevelPassed(3);
         u.AddLevelPassed(3);
         // 65 minutes offline: two lives back, five minutes carried over.
