@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Buff {
     protected Collider2D _envCollider; // init when touching environment
-    protected Collider2D _myCollider; // init when touching any buff
+    protected Collider2D _myCollider; // init when an environment buff starts
 
     private float _endTime; // unused when _envCollider != null
     private BuffActionType _actionType; // action and type cannot convert to each other, so are both needed

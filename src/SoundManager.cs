@@ -134,7 +134,8 @@ public class SoundManager : MonoBehaviour
 
 	/// <summary>
 	/// Returns true and records the time when more than MIN_INTERVAL (0.1 s) has passed since this
-	/// key last played. The first call always passes because the stored time starts at 0.
+	/// key last played. The stored time starts at 0, so a first call passes once the game has run
+	/// longer than MIN_INTERVAL.
 	/// </summary>
 	bool SetStartTime(object audio) {
 		if (_startTimes == null) {

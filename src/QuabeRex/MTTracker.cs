@@ -4,7 +4,7 @@ using UnityEngine;
 namespace QuabeRex
 {
     /// <summary>
-    /// Sends the game's events to the analytics server, tagged with this install's id.
+    /// Sends the game's events to the analytics server, tagged with an id made once per run.
     /// </summary>
     public class MTTracker : MonoBehaviour
     {
